@@ -172,6 +172,18 @@ namespace rox
     {
         private long Job_0;
     }
+
+    [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
+    public struct Property
+    {
+        private long Property_0;
+    }
+
+    [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
+    public struct Realization
+    {
+        private long Realization_0;
+    }
     
     [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
     internal struct String
