@@ -10,14 +10,14 @@ namespace rox.dotnet
         /// Process-wide native setup, presumably needed before any Project or other wrapper is
         /// created.
         /// </summary>
-        [DllImport("RoxapiDotnet.dll", EntryPoint = "?Initialize@rox@@YAXXZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
+        [DllImport("RoxapiDotnet.dll", EntryPoint = "?Initialize@rox@@YAXXZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         private static extern void NativeInitialize();
         public static void Initialize()
         {
             NativeInitialize();
         }
 
-        [DllImport("RoxapiDotnet.dll", EntryPoint = "?DeInitialize@rox@@YAXXZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
+        [DllImport("RoxapiDotnet.dll", EntryPoint = "?DeInitialize@rox@@YAXXZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         private static extern void NativeDeInitialize();
         /// <summary>
         /// Tears down the native library; wrappers still alive after this may point at released
