@@ -43,8 +43,7 @@ namespace rox.dotnet
         unsafe private static extern void DestructGridModels(rox.GridModels *A_0);
         /// <summary>
         /// Runs the native destructor before freeing the memory; the reverse order would destruct a
-        /// freed block. The field is not cleared afterwards, so a second call would destruct and
-        /// free the same block again.
+        /// freed block. The field is cleared afterwards, so a second call does nothing.
         /// </summary>
         unsafe private void Destroy()
         {
@@ -53,6 +52,7 @@ namespace rox.dotnet
             {
                 DestructGridModels(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_gridmodels_ = null;
             }
         }
 
@@ -109,6 +109,7 @@ namespace rox.dotnet
             {
                 DestructGridModel(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_gridmodel_ = null;
             }
         }
 
@@ -207,6 +208,7 @@ namespace rox.dotnet
             {
                 DestructGrid3D(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_grid3d_ = null;
             }
         }
         /// <summary>
@@ -221,9 +223,8 @@ namespace rox.dotnet
             {
                 unsafe
                 {
-                    // When the returned pointer differs from pThis, the wrapper still frees that
-                    // returned pointer with FreeHGlobal on Dispose, and pThis itself is never
-                    // released.
+                    // The native getter ignores pThis and returns the indexer that the grid owns:
+                    // pThis is released here, and the wrapper leaves the indexer to the grid.
                     rox.Grid3DIndexer *pThis = (rox.Grid3DIndexer*)Marshal.AllocHGlobal(8);
                     bool constructed = false;
                     rox.Grid3DIndexer *indexer_ptr;
@@ -237,7 +238,8 @@ namespace rox.dotnet
                         if (!constructed)
                             Marshal.FreeHGlobal((IntPtr)pThis);
                     }
-                    return new Grid3DIndexer(indexer_ptr);
+                    Marshal.FreeHGlobal((IntPtr)pThis);
+                    return new Grid3DIndexer(indexer_ptr, false);
                 }
             }
         }
@@ -258,10 +260,20 @@ namespace rox.dotnet
     public class Grid3DIndexer : IDisposable
     {
         unsafe private rox.Grid3DIndexer *rox_grididx_;
+        private bool owned_ = true;
 
         public unsafe Grid3DIndexer(rox.Grid3DIndexer *rox_grididx)
         {
             rox_grididx_ = rox_grididx;   
+        }
+
+        /// <summary>
+        /// Wraps an indexer that its grid owns; Dispose then leaves it to the grid.
+        /// </summary>
+        internal unsafe Grid3DIndexer(rox.Grid3DIndexer *rox_grididx, bool owned)
+        {
+            rox_grididx_ = rox_grididx;
+            owned_ = owned;
         }
 
         public unsafe Grid3DIndexer()
@@ -287,10 +299,11 @@ namespace rox.dotnet
         unsafe private void Destroy()
         {
             rox.Grid3DIndexer *pThis = rox_grididx_;
-            if (pThis != null)
+            if (pThis != null && owned_)
             {
                 DestructGrid3DIndexer(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_grididx_ = null;
             }
         }
 
@@ -343,6 +356,7 @@ namespace rox.dotnet
             {
                 DestructBlockedWells(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_blockedwells_ = null;
             }
         }
 
@@ -458,6 +472,7 @@ namespace rox.dotnet
             {
                 DestructProperties(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_properties_ = null;
             }
         }
         
@@ -510,6 +525,7 @@ namespace rox.dotnet
             {
                 DestructProperty(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_property_ = null;
             }
         }
         

@@ -34,6 +34,7 @@ namespace rox.dotnet
             {
                 DestructJob(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_job_ = null;
             }
         }
 

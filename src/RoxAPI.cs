@@ -70,6 +70,7 @@ namespace rox.dotnet
             {
                 DestructProject(pThis);
                 Marshal.FreeHGlobal((IntPtr)pThis);
+                rox_project_ = null;
             }
         }
 

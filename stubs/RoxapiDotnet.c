@@ -17,7 +17,7 @@ typedef struct Obj { int refs; void (*drop)(struct Obj *); } Obj;
 typedef struct { void *data; int n; } Arr;
 
 typedef struct { Obj o; Obj *grid_models; bool saved, open; } Project;
-typedef struct Grid3D { Obj o; int realisation; double orig[3], incs[3], rotation; int dims[3]; struct Grid3D *next; } Grid3D;
+typedef struct Grid3D { Obj o; int realisation; double orig[3], incs[3], rotation; int dims[3]; void **indexer; struct Grid3D *next; } Grid3D;
 typedef struct { Obj o; int dims[3]; } Grid3DIndexer;
 typedef struct { Obj o; int type, realisation; char *name; Arr cells, ints, floats, facies, names; } Property;
 typedef struct { Obj o; Property **items; int n; } Properties;
@@ -73,6 +73,15 @@ static void free_names(Arr a)
 }
 
 static void drop_project(Obj *o) { release(((Project *)o)->grid_models); }
+
+static void drop_grid(Obj *o)
+{
+    void **indexer = ((Grid3D *)o)->indexer;
+    if (indexer) {
+        release(*indexer);
+        free(indexer);
+    }
+}
 
 static void drop_property(Obj *o)
 {
@@ -165,7 +174,7 @@ static Grid3D *grid_of(GridModel *m, int realisation)
 EXPORT(void **, grid_model_grid, "?getGrid$GridModel$rox$$QEAA?AVGrid3D$2$H$Z", void **self, void **result, int realisation)
 {
     Grid3D *g = grid_of(OF(GridModel, self), realisation);
-    return put(result, g ? hold(g) : make(sizeof(Grid3D), NULL));
+    return put(result, g ? hold(g) : make(sizeof(Grid3D), drop_grid));
 }
 EXPORT(void **, grid_model_create_ortho_grid, "?createOrthoGrid$GridModel$rox$$QEAA?AVGrid3D$2$AEBVDouble3$2$0AEBVInt3$2$NH$Z",
        void **self, void **result, const double *orig, const double *incs, const int *dims, double rotation, int realisation)
@@ -173,7 +182,7 @@ EXPORT(void **, grid_model_create_ortho_grid, "?createOrthoGrid$GridModel$rox$$Q
     GridModel *m = OF(GridModel, self);
     Grid3D *g = grid_of(m, realisation);
     if (!g) {
-        g = make(sizeof(Grid3D), NULL);
+        g = make(sizeof(Grid3D), drop_grid);
         g->realisation = realisation;
         g->next = m->grids;
         m->grids = g;
@@ -185,13 +194,16 @@ EXPORT(void **, grid_model_create_ortho_grid, "?createOrthoGrid$GridModel$rox$$Q
     return put(result, hold(g));
 }
 
-EXPORT(void **, grid_ctor, "??0Grid3D$rox$$QEAA$XZ", void **self) { return put(self, make(sizeof(Grid3D), NULL)); }
+EXPORT(void **, grid_ctor, "??0Grid3D$rox$$QEAA$XZ", void **self) { return put(self, make(sizeof(Grid3D), drop_grid)); }
 EXPORT(void, grid_dtor, "??1Grid3D$rox$$QEAA$XZ", void **self) { release(*self); }
-EXPORT(void **, grid_geo_indexer, "?geo_indexer_ptr$Grid3D$rox$$QEAAPEAVGrid3DIndexer$2$XZ", void **self, void **result)
+/* The indexer is the grid's own: the same block comes back on every call, and the grid frees it. */
+EXPORT(void **, grid_geo_indexer, "?geo_indexer_ptr$Grid3D$rox$$QEAAPEAVGrid3DIndexer$2$XZ", void **self)
 {
-    Grid3DIndexer *ix = make(sizeof(Grid3DIndexer), NULL);
-    memcpy(ix->dims, OF(Grid3D, self)->dims, sizeof ix->dims);
-    return put(result, ix);
+    Grid3D *g = OF(Grid3D, self);
+    if (!g->indexer)
+        g->indexer = put(malloc(sizeof(void *)), make(sizeof(Grid3DIndexer), NULL));
+    memcpy(OF(Grid3DIndexer, g->indexer)->dims, g->dims, sizeof g->dims);
+    return g->indexer;
 }
 
 EXPORT(void **, indexer_ctor, "??0Grid3DIndexer$rox$$QEAA$XZ", void **self) { return put(self, make(sizeof(Grid3DIndexer), NULL)); }

@@ -19,6 +19,7 @@ public class NativeTests
         project.Save();
         project.Close();
         project.Dispose();
+        project.Dispose();
     }
 
     [Fact]
@@ -28,24 +29,29 @@ public class NativeTests
         var models = project.GetGridModels();
         project.Dispose();
         models.Dispose();
+        models.Dispose();
         new GridModels().Dispose();
     }
 
     [Fact]
-    public void OrthoGridAndItsIndexerOutliveTheModel()
+    public void OrthoGridOutlivesTheModelAndKeepsItsIndexer()
     {
         var model = new GridModel();
         var made = model.CreateOrthoGrid(new Double3(0, 0, 0), new Double3(10, 10, 1), new Int3(4, 5, 6), 30.0);
         var grid = model.GetGrid();
         var other = model.CreateOrthoGrid(new Double3(1, 1, 1), new Double3(5, 5, 1), new Int3(2, 2, 2), 0.0, 1);
         model.Dispose();
+        model.Dispose();
         var indexer = grid.GeoIndexer;
+        indexer.Dispose();
+        grid.GeoIndexer.Dispose();
+        grid.Dispose();
         grid.Dispose();
         made.Dispose();
         other.Dispose();
+        indexer = new Grid3DIndexer();
         indexer.Dispose();
-        new Grid3D().Dispose();
-        new Grid3DIndexer().Dispose();
+        indexer.Dispose();
     }
 
     [Fact]
@@ -59,6 +65,7 @@ public class NativeTests
         wells.Dispose();
         modelProperties.Dispose();
         wellProperties.Dispose();
+        wellProperties.Dispose();
         new Properties().Dispose();
     }
 
@@ -68,6 +75,7 @@ public class NativeTests
         using var wells = new BlockedWells();
         wells.Initialize(new ulong[] { 7, 8, 9 }, new ulong[] { 0, 0, 1 }, new[] { "A-1", "B-2" });
         Assert.Equal(new ulong[] { 7, 8, 9 }, wells.GetCellNumbers());
+        wells.Dispose();
     }
 
     [Fact]
@@ -102,6 +110,7 @@ public class NativeTests
         Assert.Empty(property.GetIntData());
         Assert.Empty(property.GetFloatData());
         Assert.Empty(property.GetFaciesMap());
+        property.Dispose();
     }
 
     [Fact]
@@ -110,5 +119,7 @@ public class NativeTests
         Assert.False(new Job().Execute());
         using var job = new Job((rox.Job*)Marshal.AllocHGlobal(8));
         Assert.True(job.Execute());
+        job.Dispose();
+        Assert.False(job.Execute());
     }
 }
