@@ -38,9 +38,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0GridModels@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.GridModels* ConstructGridModels(rox.GridModels *A_0);
+        unsafe private static extern rox.GridModels* ConstructGridModels(rox.GridModels *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1GridModels@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructGridModels(rox.GridModels *A_0);
+        unsafe private static extern void DestructGridModels(rox.GridModels *pThis);
         /// <summary>
         /// Runs the native destructor before freeing the memory; the reverse order would destruct a
         /// freed block. The field is cleared afterwards, so a second call does nothing.
@@ -99,9 +99,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0GridModel@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.GridModel* ConstructGridModel(rox.GridModel *A_0);
+        unsafe private static extern rox.GridModel* ConstructGridModel(rox.GridModel *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1GridModel@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructGridModel(rox.GridModel *A_0);
+        unsafe private static extern void DestructGridModel(rox.GridModel *pThis);
         unsafe private void Destroy()
         {
             rox.GridModel *pThis = rox_gridmodel_;
@@ -126,7 +126,7 @@ namespace rox.dotnet
         /// result as a hidden argument after this, and the native side returns that same address.
         /// </summary>
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?GetProperties@GridModel@rox@@QEAA?AVProperties@2@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Properties* GetNativeProperties(rox.GridModel *pThis, rox.Properties *A_0);
+        unsafe private static extern rox.Properties* GetNativeProperties(rox.GridModel *pThis, rox.Properties *result);
         public Properties Properties
         {
             get
@@ -198,9 +198,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0Grid3D@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Grid3D* ConstructGrid3D(rox.Grid3D *A_0);
+        unsafe private static extern rox.Grid3D* ConstructGrid3D(rox.Grid3D *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1Grid3D@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructGrid3D(rox.Grid3D *A_0);
+        unsafe private static extern void DestructGrid3D(rox.Grid3D *pThis);
         unsafe private void Destroy()
         {
             rox.Grid3D *pThis = rox_grid3d_;
@@ -216,7 +216,7 @@ namespace rox.dotnet
         /// below.
         /// </summary>
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?geo_indexer_ptr@Grid3D@rox@@QEAAPEAVGrid3DIndexer@2@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Grid3DIndexer* GetNativeGeoIndexer(rox.Grid3D *pThis, rox.Grid3DIndexer *A_0);
+        unsafe private static extern rox.Grid3DIndexer* GetNativeGeoIndexer(rox.Grid3D *pThis, rox.Grid3DIndexer *result);
         public unsafe Grid3DIndexer GeoIndexer
         {
             get
@@ -293,9 +293,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0Grid3DIndexer@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Grid3DIndexer* ConstructGrid3DIndexer(rox.Grid3DIndexer *A_0);
+        unsafe private static extern rox.Grid3DIndexer* ConstructGrid3DIndexer(rox.Grid3DIndexer *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1Grid3DIndexer@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructGrid3DIndexer(rox.Grid3DIndexer *A_0);
+        unsafe private static extern void DestructGrid3DIndexer(rox.Grid3DIndexer *pThis);
         unsafe private void Destroy()
         {
             rox.Grid3DIndexer *pThis = rox_grididx_;
@@ -346,9 +346,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0BlockedWells@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.BlockedWells* ConstructBlockedWells(rox.BlockedWells *A_0);
+        unsafe private static extern rox.BlockedWells* ConstructBlockedWells(rox.BlockedWells *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1BlockedWells@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructBlockedWells(rox.BlockedWells *A_0);
+        unsafe private static extern void DestructBlockedWells(rox.BlockedWells *pThis);
         unsafe private void Destroy()
         {
             rox.BlockedWells *pThis = rox_blockedwells_;
@@ -388,7 +388,7 @@ namespace rox.dotnet
         }
         
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?GetProperties@BlockedWells@rox@@QEAA?AVProperties@2@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Properties* GetNativeProperties(rox.BlockedWells *pThis, rox.Properties *A_0);
+        unsafe private static extern rox.Properties* GetNativeProperties(rox.BlockedWells *pThis, rox.Properties *result);
         public Properties Properties
         {
             get
@@ -458,7 +458,7 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0Properties@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Properties* ConstructProperties(rox.Properties *A_0);
+        unsafe private static extern rox.Properties* ConstructProperties(rox.Properties *pThis);
         /// <summary>
         /// This entry point is the native vbase destructor rather than the plain destructor used by
         /// the other classes.
@@ -515,9 +515,9 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0Property@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Property* ConstructProperty(rox.Property *A_0);
+        unsafe private static extern rox.Property* ConstructProperty(rox.Property *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1Property@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructProperty(rox.Property *A_0);
+        unsafe private static extern void DestructProperty(rox.Property *pThis);
         unsafe private void Destroy()
         {
             rox.Property *pThis = rox_property_;

@@ -26,7 +26,7 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1Job@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructJob(rox.Job *A_0);
+        unsafe private static extern void DestructJob(rox.Job *pThis);
         unsafe private void Destroy()
         {
             rox.Job *pThis = rox_job_;
@@ -42,7 +42,7 @@ namespace rox.dotnet
         unsafe private static extern Realization* CreateRealization();
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?execute@Job@rox@@QEAA_NPEAVRealization@2@@Z", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
         [return: MarshalAs(UnmanagedType.I1)]
-        unsafe private static extern bool ExecuteJob(rox.Job *pThis, Realization *A_0);
+        unsafe private static extern bool ExecuteJob(rox.Job *pThis, Realization *realization);
         /// <summary>
         /// A new native Realization is created on every call and is never released here. Returns
         /// the native success flag.

@@ -6,7 +6,7 @@ namespace rox.dotnet
     public partial class GridModel
     {
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?getGrid@GridModel@rox@@QEAA?AVGrid3D@2@H@Z", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Grid3D* GetNativeGrid(rox.GridModel *pThis, rox.Grid3D *A_0, int realisation);
+        unsafe private static extern rox.Grid3D* GetNativeGrid(rox.GridModel *pThis, rox.Grid3D *result, int realisation);
         public unsafe Grid3D GetGrid(int realisation)
         {
             rox.Grid3D *pThis = (rox.Grid3D*)Marshal.AllocHGlobal(8);
@@ -26,7 +26,7 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?createOrthoGrid@GridModel@rox@@QEAA?AVGrid3D@2@AEBVDouble3@2@0AEBVInt3@2@NH@Z", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Grid3D* CreateNativeOrthoGrid(rox.GridModel *pThis, rox.Grid3D *A_0, rox.Double3 *orig, rox.Double3 *incs, rox.Int3 *dims, double rotation, int realisation);
+        unsafe private static extern rox.Grid3D* CreateNativeOrthoGrid(rox.GridModel *pThis, rox.Grid3D *result, rox.Double3 *orig, rox.Double3 *incs, rox.Int3 *dims, double rotation, int realisation);
         public unsafe Grid3D CreateOrthoGrid(Double3 orig, Double3 incs, Int3 dims, double rotation, int realisation)
         {
             rox.Grid3D *pThis = (rox.Grid3D*)Marshal.AllocHGlobal(8);

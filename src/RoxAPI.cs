@@ -60,9 +60,9 @@ namespace rox.dotnet
         }
     
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??0Project@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.Project* ConstructProject(rox.Project *A_0);
+        unsafe private static extern rox.Project* ConstructProject(rox.Project *pThis);
         [DllImport("RoxapiDotnet.dll", EntryPoint = "??1Project@rox@@QEAA@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern void DestructProject(rox.Project *A_0);
+        unsafe private static extern void DestructProject(rox.Project *pThis);
         unsafe private void Destroy()
         {
             rox.Project *pThis = rox_project_;
@@ -93,7 +93,7 @@ namespace rox.dotnet
         }
 
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?getGridModels@Project@rox@@QEAA?AVGridModels@2@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
-        unsafe private static extern rox.GridModels* GetNativeGridModels(rox.Project *pThis, rox.GridModels *A_0);
+        unsafe private static extern rox.GridModels* GetNativeGridModels(rox.Project *pThis, rox.GridModels *result);
         /// <summary>
         /// The GridModels result is returned by value, so storage is passed in and the returned
         /// pointer is wrapped. The caller owns the result and must Dispose it.
