@@ -136,20 +136,20 @@ namespace rox.dotnet
                     // The returned Properties wrapper takes ownership of this block and frees it
                     // on Dispose. On failure the block is freed here, and the exception propagates
                     // before any wrapper exists.
-                    rox.Properties *pThis = (rox.Properties*)Marshal.AllocHGlobal(8);
+                    rox.Properties *memory = (rox.Properties*)Marshal.AllocHGlobal(8);
                     bool constructed = false;
-                    rox.Properties *ip;
+                    rox.Properties *properties;
                     try
                     {
-                        ip = GetNativeProperties(rox_gridmodel_, pThis);
+                        properties = GetNativeProperties(rox_gridmodel_, memory);
                         constructed = true;
                     }
                     finally
                     {
                         if (!constructed)
-                            Marshal.FreeHGlobal((IntPtr)pThis);
+                            Marshal.FreeHGlobal((IntPtr)memory);
                     }
-                    return new Properties(ip);
+                    return new Properties(properties);
                 }
             }
         }
@@ -223,22 +223,22 @@ namespace rox.dotnet
             {
                 unsafe
                 {
-                    // The native getter ignores pThis and returns the indexer that the grid owns:
-                    // pThis is released here, and the wrapper leaves the indexer to the grid.
-                    rox.Grid3DIndexer *pThis = (rox.Grid3DIndexer*)Marshal.AllocHGlobal(8);
+                    // The native getter ignores memory and returns the indexer that the grid owns:
+                    // memory is released here, and the wrapper leaves the indexer to the grid.
+                    rox.Grid3DIndexer *memory = (rox.Grid3DIndexer*)Marshal.AllocHGlobal(8);
                     bool constructed = false;
                     rox.Grid3DIndexer *indexer_ptr;
                     try
                     {
-                        indexer_ptr = GetNativeGeoIndexer(rox_grid3d_, pThis);
+                        indexer_ptr = GetNativeGeoIndexer(rox_grid3d_, memory);
                         constructed = true;
                     }
                     finally
                     {
                         if (!constructed)
-                            Marshal.FreeHGlobal((IntPtr)pThis);
+                            Marshal.FreeHGlobal((IntPtr)memory);
                     }
-                    Marshal.FreeHGlobal((IntPtr)pThis);
+                    Marshal.FreeHGlobal((IntPtr)memory);
                     return new Grid3DIndexer(indexer_ptr, false);
                 }
             }
@@ -395,20 +395,20 @@ namespace rox.dotnet
             {
                 unsafe
                 {
-                    rox.Properties *pThis = (rox.Properties*)Marshal.AllocHGlobal(8);
+                    rox.Properties *memory = (rox.Properties*)Marshal.AllocHGlobal(8);
                     bool constructed = false;
-                    rox.Properties *ip;
+                    rox.Properties *properties;
                     try
                     {
-                        ip = GetNativeProperties(rox_blockedwells_, pThis);
+                        properties = GetNativeProperties(rox_blockedwells_, memory);
                         constructed = true;
                     }
                     finally
                     {
                         if (!constructed)
-                            Marshal.FreeHGlobal((IntPtr)pThis);
+                            Marshal.FreeHGlobal((IntPtr)memory);
                     }
-                    return new Properties(ip);
+                    return new Properties(properties);
                 }
             }
         }

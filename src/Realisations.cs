@@ -9,18 +9,18 @@ namespace rox.dotnet
         unsafe private static extern rox.Grid3D* GetNativeGrid(rox.GridModel *pThis, rox.Grid3D *result, int realisation);
         public unsafe Grid3D GetGrid(int realisation)
         {
-            rox.Grid3D *pThis = (rox.Grid3D*)Marshal.AllocHGlobal(8);
+            rox.Grid3D *memory = (rox.Grid3D*)Marshal.AllocHGlobal(8);
             bool constructed = false;
             rox.Grid3D *grid;
             try
             {
-                grid = GetNativeGrid(rox_gridmodel_, pThis, realisation);
+                grid = GetNativeGrid(rox_gridmodel_, memory, realisation);
                 constructed = true;
             }
             finally
             {
                 if (!constructed)
-                    Marshal.FreeHGlobal((IntPtr)pThis);
+                    Marshal.FreeHGlobal((IntPtr)memory);
             }
             return new Grid3D(grid);
         }
@@ -29,18 +29,18 @@ namespace rox.dotnet
         unsafe private static extern rox.Grid3D* CreateNativeOrthoGrid(rox.GridModel *pThis, rox.Grid3D *result, rox.Double3 *orig, rox.Double3 *incs, rox.Int3 *dims, double rotation, int realisation);
         public unsafe Grid3D CreateOrthoGrid(Double3 orig, Double3 incs, Int3 dims, double rotation, int realisation)
         {
-            rox.Grid3D *pThis = (rox.Grid3D*)Marshal.AllocHGlobal(8);
+            rox.Grid3D *memory = (rox.Grid3D*)Marshal.AllocHGlobal(8);
             bool constructed = false;
             rox.Grid3D *grid;
             try
             {
-                grid = CreateNativeOrthoGrid(rox_gridmodel_, pThis, (rox.Double3*)&orig, (rox.Double3*)&incs, (rox.Int3*)&dims, rotation, realisation);
+                grid = CreateNativeOrthoGrid(rox_gridmodel_, memory, (rox.Double3*)&orig, (rox.Double3*)&incs, (rox.Int3*)&dims, rotation, realisation);
                 constructed = true;
             }
             finally
             {
                 if (!constructed)
-                    Marshal.FreeHGlobal((IntPtr)pThis);
+                    Marshal.FreeHGlobal((IntPtr)memory);
             }
             return new Grid3D(grid);
         }

@@ -100,20 +100,20 @@ namespace rox.dotnet
         /// </summary>
         public unsafe GridModels GetGridModels()
         {
-            rox.GridModels *sipPtrRes = (rox.GridModels*)Marshal.AllocHGlobal(8);
+            rox.GridModels *memory = (rox.GridModels*)Marshal.AllocHGlobal(8);
             bool constructed = false;
-            rox.GridModels *sip;
+            rox.GridModels *gridmodels;
             try
             {
-                sip = GetNativeGridModels(rox_project_, sipPtrRes);
+                gridmodels = GetNativeGridModels(rox_project_, memory);
                 constructed = true;
             }
             finally
             {
                 if (!constructed)
-                    Marshal.FreeHGlobal((IntPtr)sipPtrRes);
+                    Marshal.FreeHGlobal((IntPtr)memory);
             }
-            return new GridModels(sip);
+            return new GridModels(gridmodels);
         }
     
         virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
