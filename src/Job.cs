@@ -50,9 +50,7 @@ namespace rox.dotnet
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Execute()
         {
-            rox.Job *pThis = rox_job_;
-            Realization *real = CreateRealization();
-            return ExecuteJob(pThis, real);
+            return ExecuteJob(rox_job_, CreateRealization());
         }
         
         virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
