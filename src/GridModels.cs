@@ -60,7 +60,7 @@ namespace rox.dotnet
         /// Native cleanup happens only on an explicit Dispose; the class has no finalizer, so an
         /// undisposed instance leaks its unmanaged block.
         /// </summary>
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -159,7 +159,7 @@ namespace rox.dotnet
             return CreateOrthoGrid(orig, incs, dims, rotation, 0);
         }    
     
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -244,7 +244,7 @@ namespace rox.dotnet
             }
         }
 
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -307,7 +307,7 @@ namespace rox.dotnet
             }
         }
 
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -419,7 +419,7 @@ namespace rox.dotnet
             return GetCellNumbers(0);
         }
 
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -476,7 +476,7 @@ namespace rox.dotnet
             }
         }
         
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -567,7 +567,7 @@ namespace rox.dotnet
             return GetFaciesMap(0);
         }
     
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
@@ -592,7 +592,6 @@ namespace rox.dotnet
         /// A plain instance method named op_Equality, not a C# operator, so == on these structs
         /// does not call it. Equal means all three components match.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool op_Equality(Int3 idx)
         {
             return (idx.X == X && idx.Y == Y && idx.Z == Z);
@@ -611,7 +610,6 @@ namespace rox.dotnet
 
         public Double3(double xx, double yy, double zz) { x_ = xx; y_ = yy; z_ = zz; }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool op_Equality(Double3 p)
         {
             return (x == p.x && y == p.y && z == p.z);
@@ -629,7 +627,6 @@ namespace rox.dotnet
 
         public CodeName(int c, string n) { code_ = c; name_ = n; }
         
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool op_Equality(CodeName cn)
         {
             return (code == cn.code && name == cn.name);

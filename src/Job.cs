@@ -47,13 +47,12 @@ namespace rox.dotnet
         /// A new native Realization is created on every call and is never released here. Returns
         /// the native success flag.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Execute()
         {
             return ExecuteJob(rox_job_, CreateRealization());
         }
         
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();

@@ -116,7 +116,7 @@ namespace rox.dotnet
             return new GridModels(gridmodels);
         }
     
-        virtual protected void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        virtual protected void Dispose(bool bDisposing)
         {
             if (bDisposing)
                 Destroy();
