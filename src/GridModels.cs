@@ -217,7 +217,7 @@ namespace rox.dotnet
         /// </summary>
         [DllImport("RoxapiDotnet.dll", EntryPoint = "?geo_indexer_ptr@Grid3D@rox@@QEAAPEAVGrid3DIndexer@2@XZ", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.ThisCall)]
         unsafe private static extern rox.Grid3DIndexer* GetNativeGeoIndexer(rox.Grid3D *pThis, rox.Grid3DIndexer *result);
-        public unsafe Grid3DIndexer GeoIndexer
+        public Grid3DIndexer GeoIndexer
         {
             get
             {
