@@ -114,7 +114,7 @@ namespace rox.dotnet
         }
 
         /// <summary>
-        /// Forwards to an overload whose body is not in this file, passing 0 as the extra argument.
+        /// Forwards to the overload in Realisations.cs, for realisation 0.
         /// </summary>
         public Grid3D GetGrid()
         {
